@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The tests share the stand-in's scene and the game's statics: each starts from an empty scene,
+/// a reset ScoreManager and no stored scores.
+/// </summary>
+public abstract class GameTest
+{
+	protected readonly ScoreManager sm = ScoreManager.GetInstance();
+
+	protected GameTest()
+	{
+		CrowBehaviour.Strage(true);
+		Engine.Clear();
+		sm.listener = null;
+		sm.Reset();
+		PlayerPrefs.DeleteAll();
+		Application.loadedLevelName = null;
+	}
+
+	protected static void Frames(int count, float deltaTime = 1 / 60f)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Engine.Frame(deltaTime);
+		}
+	}
+
+	/// <summary>Moves a component's own timestamp back instead of waiting.</summary>
+	protected static void Back(Component component, string field, int seconds)
+	{
+		var timestamp = component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+		timestamp.SetValue(component, ((DateTime)timestamp.GetValue(component)).AddSeconds(-seconds));
+	}
+
+	protected static int Count(string name) => Engine.scene.Count(g => g.name == name);
+	protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
+}
