@@ -196,9 +196,11 @@ public class CrowBehaviour : MonoBehaviour
 		
 		
 		
-		// When the last crow dies, three crazyFlyer objects are spawned and one new crow is added.
+		// When the last crow dies, the level goes up, three crazyFlyer objects are spawned and one
+		// new crow is added.
 		if (numeroDiCorvi <= 0)
 		{
+			scoreManager.NextLevel();
 			AudioSource.PlayClipAtPoint(nextLevelTemplate, this.transform.position); 
 			SpawnCraziest();
 			Belnenex.EggScript.SpawnCrow();

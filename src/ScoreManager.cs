@@ -75,6 +75,12 @@ public class ScoreManager
 		Avvisa(3, score.ToString());
 	}
 
+	public void NextLevel()
+	{
+		level++;
+		Avvisa(2, level.ToString());
+	}
+
 	public void Reset()
 	{
 		score = 0;

@@ -52,7 +52,18 @@ public class SoffittoBehaviour : MonoBehaviour
 
     private void SpawnPill()
     {
-
+        // One of the three pills, each with a third of the chance.
+        float val = UnityEngine.Random.value * 3;
+        GameObject template = jumpPillTemplate;
+        if (val > 2)
+        {
+            template = crazyPillTemplate;
+        }
+        else if (val > 1)
+        {
+            template = speedPillTemplate;
+        }
+        currentPill = Instantiate(template, this.transform.position, Quaternion.identity) as GameObject;
     }
 
 }
