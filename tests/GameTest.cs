@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -41,5 +40,4 @@ public abstract class GameTest
 	}
 
 	protected static int Count(string name) => Engine.scene.Count(g => g.name == name);
-	protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
 }

@@ -1,29 +1,14 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests : GameTest
 {
-	Launcher MenuStarted()
-	{
-		new GameObject("preferenceStore").AddComponent<PreferenceStore>();
-		var hiScore = new GameObject("hiScore");
-		hiScore.AddComponent<Text>();
-		hiScore.AddComponent<HSBehaviour>();
-		var lastScore = new GameObject("lastScore");
-		lastScore.AddComponent<Text>();
-		lastScore.AddComponent<ysBehaviour>();
-		var launcher = new GameObject("launcher").AddComponent<Launcher>();
-		Frames(1);
-		return launcher;
-	}
-
 	[Fact]
 	public void StartGameResetsTheManagerAndAsksForPlaySpace()
 	{
-		var launcher = MenuStarted();
+		var launcher = Scenes.Menu();
 		sm.AddPoints(500);
 		sm.SetIsInPause(true);
 		launcher.StartGame();
@@ -34,7 +19,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ReStartGameShowsTheReadyAdAndLoadsTheLevel()
 	{
-		var launcher = MenuStarted();
+		var launcher = Scenes.Menu();
 		sm.AddPoints(500);
 		var console = Console.Out;
 		var output = new StringWriter();
@@ -56,7 +41,7 @@ public class MenuTests : GameTest
 	public void QuitEndsTheApplication()
 	{
 		Application.quitRequested = false;
-		MenuStarted().Quit();
+		Scenes.Menu().Quit();
 		Assert.True(Application.quitRequested);
 	}
 
@@ -66,8 +51,8 @@ public class MenuTests : GameTest
 		sm.AddPoints(500);
 		sm.Reset();
 		sm.AddPoints(200);
-		MenuStarted();
-		Assert.Equal("500", TextOf("hiScore"));
+		Scenes.Menu();
+		Assert.Equal("500", Scenes.TextOf("hiScore"));
 	}
 
 	[Fact]
@@ -76,21 +61,19 @@ public class MenuTests : GameTest
 		sm.AddPoints(500);
 		sm.Reset();
 		sm.AddPoints(200);
-		MenuStarted();
-		Assert.Equal("200", TextOf("lastScore"));
+		Scenes.Menu();
+		Assert.Equal("200", Scenes.TextOf("lastScore"));
 	}
 
 	[Fact]
 	public void HudIsDrawnAtStartAndRedrawnOnEachChange()
 	{
-		foreach (string name in new[] { "Score", "lifesLeft", "txtLevel" })
-		{
-			new GameObject(name).AddComponent<Text>();
-		}
-		new GameObject("HUD").AddComponent<puntiScript>();
+		Scenes.PlaySpace();
 		Frames(1);
-		Assert.Equal(("0", "3", "L:1"), (TextOf("Score"), TextOf("lifesLeft"), TextOf("txtLevel")));
+		Assert.Equal(("0", "3", "L:1"), (Scenes.TextOf("Score"), Scenes.TextOf("lifesLeft"), Scenes.TextOf("txtLevel")));
 		sm.AddPoints(750);
-		Assert.Equal("750", TextOf("Score"));
+		Assert.Equal("750", Scenes.TextOf("Score"));
+		sm.NextLevel();
+		Assert.Equal("L:2", Scenes.TextOf("txtLevel"));
 	}
 }
