@@ -32,11 +32,12 @@ public abstract class GameTest
 		}
 	}
 
-	/// <summary>Moves a component's own timestamp back instead of waiting.</summary>
-	protected static void Back(Component component, string field, int seconds)
+	/// <summary>Moves a component's own timestamp back instead of waiting, then runs a frame.</summary>
+	protected static void Elapse(Component component, string field, int seconds)
 	{
 		var timestamp = component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
 		timestamp.SetValue(component, ((DateTime)timestamp.GetValue(component)).AddSeconds(-seconds));
+		Frames(1);
 	}
 
 	protected static int Count(string name) => Engine.scene.Count(g => g.name == name);

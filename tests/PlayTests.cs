@@ -24,8 +24,7 @@ public class PlayTests : GameTest
 
 	EggScript LayEgg()
 	{
-		Back(crow, "lastEggSpawnTime", 11);
-		Frames(1);
+		Elapse(crow, "lastEggSpawnTime", 11);
 		var egg = Engine.scene.Last(g => g.name == "Uovo").GetComponent<EggScript>();
 		Frames(1);
 		return egg;
@@ -49,8 +48,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void CrowLaysAnEggEveryTenSeconds()
 	{
-		Back(crow, "lastEggSpawnTime", 9);
-		Frames(1);
+		Elapse(crow, "lastEggSpawnTime", 9);
 		Assert.Equal(0, Count("Uovo"));
 		LayEgg();
 		Frames(1);
@@ -63,8 +61,8 @@ public class PlayTests : GameTest
 		var egg = LayEgg();
 		sm.SetIsInPause(true);
 		var position = crow.transform.position;
-		Back(crow, "lastEggSpawnTime", 11);
-		Back(egg, "bornTime", 31);
+		Elapse(crow, "lastEggSpawnTime", 11);
+		Elapse(egg, "bornTime", 31);
 		Frames(30);
 		Assert.Equal(position, crow.transform.position);
 		Assert.Equal(1, Count("Uovo"));
@@ -90,7 +88,7 @@ public class PlayTests : GameTest
 	public void FallingCrowFallsOnlyAboveLevelThreeAndLandsFaster()
 	{
 		SetField(crow, "isCaduco", true);
-		Back(crow, "bornTime", 11);
+		Elapse(crow, "bornTime", 11);
 		sm.NextLevel();
 		sm.NextLevel();
 		Frames(200);
@@ -152,8 +150,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void EggHatchesIntoACrowAfterThirtySeconds()
 	{
-		Back(LayEgg(), "bornTime", 31);
-		Frames(1);
+		Elapse(LayEgg(), "bornTime", 31);
 		Assert.Equal(0, Count("Uovo"));
 		var hatched = Engine.scene.Last(g => g.name == "Corvo");
 		Assert.NotSame(crow.gameObject, hatched);
@@ -177,18 +174,15 @@ public class PlayTests : GameTest
 		crow.SpawnCraziest();
 		Frames(1);
 		var dispenser = Live<PillDispenserBehaviour>("crazyFlyer");
-		Back(dispenser, "lastPillReleasedTime", 4);
-		Frames(1);
+		Elapse(dispenser, "lastPillReleasedTime", 4);
 		Assert.Equal(0, Pills());
-		Back(dispenser, "lastPillReleasedTime", 6);
-		Frames(1);
+		Elapse(dispenser, "lastPillReleasedTime", 6);
 		Assert.Equal(1, Pills());
 		for (int i = 0; i < 4; i++)
 		{
 			sm.NextLevel();
 		}
-		Back(dispenser, "lastPillReleasedTime", 4);
-		Frames(1);
+		Elapse(dispenser, "lastPillReleasedTime", 4);
 		Assert.Equal(2, Pills());
 		var xs = new List<float>();
 		for (int i = 0; i < 60; i++)
@@ -198,8 +192,7 @@ public class PlayTests : GameTest
 		}
 		Assert.InRange(xs.Max(), 9.5f, 9.9f);
 		Assert.InRange(xs.Skip(xs.IndexOf(xs.Max())).Min(), -0.3f, 0.1f);
-		Back(dispenser, "bornTime", 31);
-		Frames(1);
+		Elapse(dispenser, "bornTime", 31);
 		Assert.False(dispenser.gameObject);
 	}
 
@@ -207,11 +200,9 @@ public class PlayTests : GameTest
 	public void CeilingReleasesOnePillAtATime()
 	{
 		var ceiling = Live<SoffittoBehaviour>("Soffitto");
-		Back(ceiling, "lastPillTime", 4);
-		Frames(1);
+		Elapse(ceiling, "lastPillTime", 4);
 		Assert.Equal(1, Pills());
-		Back(ceiling, "lastPillTime", 4);
-		Frames(1);
+		Elapse(ceiling, "lastPillTime", 4);
 		Assert.Equal(1, Pills());
 		ceiling.ConsumaPillola();
 		Frames(1);
@@ -236,8 +227,7 @@ public class PlayTests : GameTest
 		Frames(1);
 		var warning = Live<GranataBehaviour>("Granata");
 		Assert.Equal((3.4f, 4.2f), (warning.transform.position.x, warning.transform.position.y));
-		Back(warning, "bornTime", 9);
-		Frames(1);
+		Elapse(warning, "bornTime", 9);
 		Assert.False(warning.gameObject);
 		GranataBehaviour.MostraGranata();
 		Frames(1);
