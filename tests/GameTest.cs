@@ -22,6 +22,7 @@ public abstract class GameTest
 		sm.Reset();
 		PlayerPrefs.DeleteAll();
 		Application.loadedLevelName = null;
+		Application.quitRequested = false;
 	}
 
 	protected static void Frames(int count, float deltaTime = 1 / 60f)

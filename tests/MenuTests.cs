@@ -40,7 +40,6 @@ public class MenuTests : GameTest
 	[Fact]
 	public void QuitEndsTheApplication()
 	{
-		Application.quitRequested = false;
 		Scenes.Menu().Quit();
 		Assert.True(Application.quitRequested);
 	}
