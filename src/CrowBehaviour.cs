@@ -45,8 +45,8 @@ public class CrowBehaviour : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Shared by every crow: holds each crow's GameObject, and entries become null once a crow is
-	/// destroyed.
+	/// Shared by every crow: holds each crow's GameObject. A killed crow is taken out; entries that
+	/// Strage destroys become null.
 	/// </summary>
 	private static System.Collections.ArrayList corvi = new System.Collections.ArrayList();
 	private static int numeroDiCorvi = 0;
@@ -156,7 +156,7 @@ public class CrowBehaviour : MonoBehaviour
 		AudioSource.PlayClipAtPoint(urloTemplate, this.transform.position);
 		
 		ultimoUrlo = DateTime.Now;
-		crowPosition.x = 0.1f;
+		crowPosition.x = this.transform.position.x;
 		anim.SetTrigger("IsMovingRight");
 		
 		lastEggSpawnTime = DateTime.Now;
@@ -181,6 +181,7 @@ public class CrowBehaviour : MonoBehaviour
 		{
 			AudioSource.PlayClipAtPoint(morteTemplate, this.transform.position);
 			numeroDiCorvi--;
+			corvi.Remove(this.gameObject);
 			Debug.Log("morte di un corvo : Ora abbiamo  " + numeroDiCorvi);
 			// aggiunge punteggio
 			scoreManager.AddPoints(1500);

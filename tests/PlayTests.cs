@@ -33,13 +33,15 @@ public class PlayTests : GameTest
 	[Fact]
 	public void CrowPatrolsBetweenItsBoundsAtItsHeight()
 	{
-		float height = crow.getYCoord();
+		var patrol = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Corvo", typeof(GameObject)), new Vector3(5, 4), Quaternion.identity)).GetComponent<CrowBehaviour>();
+		Frames(1);
+		float height = patrol.getYCoord();
 		var xs = new List<float>();
 		for (int i = 0; i < 1800; i++)
 		{
 			Frames(1);
-			xs.Add(crow.transform.position.x);
-			Assert.Equal(height, crow.transform.position.y);
+			xs.Add(patrol.transform.position.x);
+			Assert.Equal(height, patrol.transform.position.y);
 		}
 		Assert.InRange(xs.Max(), 9.5f, 9.52f);
 		Assert.InRange(xs.Skip(xs.IndexOf(xs.Max())).Min(), 0.48f, 0.5f);

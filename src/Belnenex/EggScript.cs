@@ -55,6 +55,8 @@ namespace Belnenex
 
             if (DateTime.Now.Subtract(bornTime) > new TimeSpan(0, 0, 30))
             {
+                numeroDiUova--;
+                uovaDepositate.Remove(this.gameObject);
                 Destroy(this.gameObject);
                 AudioSource.PlayClipAtPoint(newBornSound, this.transform.position);
 
@@ -65,7 +67,7 @@ namespace Belnenex
 
         public static void Strage()
         {
-            // Keeps the last registered egg. Entries for destroyed eggs stay in the list.
+            // Keeps the last registered egg. Entries for the eggs it destroys stay in the list.
             for (int i = 0; i < uovaDepositate.Count - 1; i++)
             {
                 var go = uovaDepositate[i] as GameObject;
