@@ -27,7 +27,7 @@ public class CrowBehaviour : MonoBehaviour
 	private float _yCoord;
 	private DateTime ultimoUrlo;
 	private Animator anim;
-	private bool isMovinRight = true;
+	private bool isMovingRight = true;
 	private bool isCaduco;
 	private ScoreManager scoreManager;
 	
@@ -112,17 +112,17 @@ public class CrowBehaviour : MonoBehaviour
 	/// </summary>
 	public static void Strage(bool p_completa = false)
 	{
-		int qunti = 1;
+		int quanti = 1;
 		if (p_completa)
 		{
-			qunti = 0;
+			quanti = 0;
 		}
-		for (int i =0; i < corvi.Count - qunti; i++)
+		for (int i =0; i < corvi.Count - quanti; i++)
 		{
 			GameObject go = corvi[i] as GameObject;
 			Destroy(go);
 		}
-		numeroDiCorvi = qunti;
+		numeroDiCorvi = quanti;
 	}
 	public bool getIsOnTheGround()
 	{
@@ -212,9 +212,8 @@ public class CrowBehaviour : MonoBehaviour
 	{
 		if ( !IsOnTheGround)
 		{
-			int minuteToSpawn = 10;
-			// The variable is named in minutes, but the span is 10 seconds.
-			if (DateTime.Now.Subtract(lastEggSpawnTime) > new TimeSpan(0, 0, minuteToSpawn))
+			int secondsToSpawn = 10;
+			if (DateTime.Now.Subtract(lastEggSpawnTime) > new TimeSpan(0, 0, secondsToSpawn))
 			{
 				// spawn di un uovo
 				SpawnEgg();
@@ -271,7 +270,7 @@ public class CrowBehaviour : MonoBehaviour
 			if (this.transform.position.y <= 0.091)
 			{
 				isFalling = false;
-				isMovinRight = true;
+				isMovingRight = true;
 				
 				crowPosition = (Vector2)this.transform.position;
 				_yCoord = crowPosition.y;
@@ -292,7 +291,7 @@ public class CrowBehaviour : MonoBehaviour
 		}
 		
 		ManageEggs();		
-		if (isMovinRight)
+		if (isMovingRight)
 		{
 			if (crowPosition.x <= limiteDestro)
 			{
@@ -300,7 +299,7 @@ public class CrowBehaviour : MonoBehaviour
 			}
 			else 
 			{
-				isMovinRight = false;
+				isMovingRight = false;
 				anim.ResetTrigger("IsMovingRight");
 			}
 		} 
@@ -308,13 +307,13 @@ public class CrowBehaviour : MonoBehaviour
 		
 		// The else branch also fires while the crow is still moving right, so the IsMovingRight
 		// trigger is set again every frame.
-		if ( !isMovinRight && crowPosition.x > limiteSinistro)
+		if ( !isMovingRight && crowPosition.x > limiteSinistro)
 		{
 			crowPosition.x -= velocitaLaterale;
 		}
 		else 
 		{
-			isMovinRight = true;
+			isMovingRight = true;
 			anim.SetTrigger("IsMovingRight");
 		}
 		

@@ -18,7 +18,7 @@ public class PillDispenserBehaviour : MonoBehaviour
     private System.Collections.ArrayList elements;
     private bool isMovingLeft;
     private int intervallo = 5;
-    private int live;
+    private int livello;
     private Vector2 posizioneDispenser;
 
     // Use this for initialization
@@ -60,9 +60,9 @@ public class PillDispenserBehaviour : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-        live = sm.GetLevel();
+        livello = sm.GetLevel();
         // Only on levels 5 and 6 do pills come every 3 seconds; every other level uses 5 seconds.
-        if (live > 4 && live < 7) 
+        if (livello > 4 && livello < 7) 
         {
             intervallo = 3;
         } else {

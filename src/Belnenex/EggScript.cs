@@ -80,7 +80,7 @@ namespace Belnenex
         {
             // x falls in 0..10. The height becomes 2.5..4.1, and after the clamp it ends up in
             // 3..4.1.
-            float spawnLevel = UnityEngine.Random.value*10;
+            float spawnX = UnityEngine.Random.value*10;
             float height = UnityEngine.Random.value*4;
             height = height + 0.1f;
             if (height < 2.5f)
@@ -88,7 +88,7 @@ namespace Belnenex
                 height = 2.5f;
             }
             var crowObj = Instantiate(Resources.Load("Corvo", typeof (GameObject)),
-                new Vector3(spawnLevel, Mathf.Clamp(height, 3, 4.5f)), Quaternion.identity) as GameObject;
+                new Vector3(spawnX, Mathf.Clamp(height, 3, 4.5f)), Quaternion.identity) as GameObject;
             crowObj.GetComponent<CrowBehaviour>().setYCoord(Mathf.Clamp(height, 3, 4.5f));
         }
 
