@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class CrowBehaviour : MonoBehaviour
 {
-	public float generazioneDiNascita = (float)1;
+	public float generazioneDiNascita = 1f;
 	public GameObject particleTemplate;
 	public AudioClip nextLevelTemplate;
 	public AudioClip urloTemplate;
@@ -103,7 +103,7 @@ public class CrowBehaviour : MonoBehaviour
 	{
 			_yCoord = y;
 			crowPosition.y = _yCoord;
-			this.transform.position = (Vector2) new Vector2(this.transform.position.x, y);
+			this.transform.position = new Vector2(this.transform.position.x, y);
 	}
 	
 	/// <summary>
@@ -186,7 +186,7 @@ public class CrowBehaviour : MonoBehaviour
 			// aggiunge punteggio
 			scoreManager.AddPoints(1500);
 			// Sparisce con una figura pixellata
-			GameObject particleIstance = Instantiate(particleTemplate, this.transform.position, Quaternion.identity) as GameObject;
+			Instantiate(particleTemplate, this.transform.position, Quaternion.identity);
 			Destroy(this.gameObject);
 		} 
 		else 
@@ -224,16 +224,16 @@ public class CrowBehaviour : MonoBehaviour
     
 	private void SpawnEgg()
 	{
-		GameObject eggIstance = Instantiate(eggTemplate, this.transform.position, Quaternion.identity) as GameObject;
+		Instantiate(eggTemplate, this.transform.position, Quaternion.identity);
 		lastEggSpawnTime = DateTime.Now;
 	}	
 	
 	public void SpawnCraziest()
 	{
 
-			GameObject goModel_ = Instantiate(Resources.Load("crazyFlyer"  ,typeof(GameObject)),new Vector2(1, 2), Quaternion.identity) as GameObject;
-			GameObject goModel2_ = Instantiate(Resources.Load("crazyFlyer"  ,typeof(GameObject)), new Vector2(4, 3), Quaternion.identity) as GameObject;
-			GameObject goModel3_ = Instantiate(Resources.Load("crazyFlyer"  ,typeof(GameObject)), new Vector2(9, 3), Quaternion.identity) as GameObject;
+			Instantiate(Resources.Load("crazyFlyer"  ,typeof(GameObject)),new Vector2(1, 2), Quaternion.identity);
+			Instantiate(Resources.Load("crazyFlyer"  ,typeof(GameObject)), new Vector2(4, 3), Quaternion.identity);
+			Instantiate(Resources.Load("crazyFlyer"  ,typeof(GameObject)), new Vector2(9, 3), Quaternion.identity);
 	}
 	
 	// Update is called once per frame
@@ -248,8 +248,7 @@ public class CrowBehaviour : MonoBehaviour
 		// practice the fall starts soon after.
 		if (scoreManager.GetLevel() > 3 && isCaduco && !isFalling && !IsOnTheGround)
 		{
-			DateTime ora =  DateTime.Now;
-			if (ora.Subtract(bornTime) > new TimeSpan(0, 0, 10))
+			if (DateTime.Now.Subtract(bornTime) > new TimeSpan(0, 0, 10))
 			{
 				float val = UnityEngine.Random.value * 4;
 				if (val > 3)
@@ -261,9 +260,7 @@ public class CrowBehaviour : MonoBehaviour
 	
 		if (isFalling)
 		{
-			Vector2 posAttuale = this.transform.position;
-		
-			float newPosition = Mathf.SmoothDamp(posAttuale.y, 0.05f, ref yVelocity, smoothTime);
+			float newPosition = Mathf.SmoothDamp(this.transform.position.y, 0.05f, ref yVelocity, smoothTime);
 			this.transform.position = new Vector2(this.transform.position.x, newPosition);
 			// SmoothDamp heads toward 0.05 but approaches it only slowly, so the higher threshold
 			// of 0.091 is what ends the fall.
@@ -272,7 +269,7 @@ public class CrowBehaviour : MonoBehaviour
 				isFalling = false;
 				isMovingRight = true;
 				
-				crowPosition = (Vector2)this.transform.position;
+				crowPosition = this.transform.position;
 				_yCoord = crowPosition.y;
 				anim.SetBool("IsOnTheGround", true);
 				IsOnTheGround = true;
@@ -320,6 +317,6 @@ public class CrowBehaviour : MonoBehaviour
 		crowPosition.y =_yCoord;
 		
 		
-		this.transform.position = (Vector3)crowPosition;
+		this.transform.position = crowPosition;
 	}
 }

@@ -33,7 +33,7 @@ public class GranataBehaviour : MonoBehaviour {
     
 
     public static void MostraGranata() {
-        GameObject goModel_ = Instantiate(Resources.Load("Granata"  ,typeof(GameObject)),new Vector2(3.4f, 4.2f), Quaternion.identity) as GameObject;
+        Instantiate(Resources.Load("Granata"  ,typeof(GameObject)),new Vector2(3.4f, 4.2f), Quaternion.identity);
     }
      
     

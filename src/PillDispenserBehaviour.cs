@@ -76,11 +76,11 @@ public class PillDispenserBehaviour : MonoBehaviour
             lastPillReleasedTime = DateTime.Now;
             string cosa = this.EstraiConProbabilita(val);
             if (cosa.Equals("J")) {
-                GameObject pillIstance = Instantiate(jumpPill, this.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(jumpPill, this.transform.position, Quaternion.identity);
             } else if (cosa.Equals("S")) {
-                GameObject pillIstance = Instantiate(speedPill, this.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(speedPill, this.transform.position, Quaternion.identity);
             } else if (cosa.Equals("C")) {
-                GameObject pillIstance = Instantiate(misteryPill, this.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(misteryPill, this.transform.position, Quaternion.identity);
             }
         }
         
@@ -110,6 +110,6 @@ public class PillDispenserBehaviour : MonoBehaviour
         
         // Position is kept in posizioneDispenser and pushed to the transform, so anything that
         // moves the transform elsewhere is overwritten each frame.
-        this.gameObject.transform.position = (Vector3)posizioneDispenser;
+        this.gameObject.transform.position = posizioneDispenser;
 	}
 }

@@ -108,7 +108,7 @@ namespace Belnenex
                 uovaDepositate.Remove(this.gameObject);
                 Destroy(this.gameObject);
                 // Sparisce con una figura pixellata
-                GameObject particleIstance = Instantiate(particleTemplate, this.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(particleTemplate, this.transform.position, Quaternion.identity);
 		        scoreManager.AddPoints((int)this.puntiCheAttribuisce );
 
 		        PlayerController pc = GameObject.Find("4Taja").GetComponent<PlayerController>();
